@@ -29,6 +29,7 @@ public class CameraAspectRatio : MonoBehaviour {
 		if (rectHeight > 1) {
 			float C = height * (TargetAspectRatio.x / TargetAspectRatio.y);
 			rectWidth = C / width;
+			rectHeight = 1;
 
 			float D = 1 - rectWidth;
 			float E = D / 2f;
