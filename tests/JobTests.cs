@@ -161,10 +161,10 @@ public class JobTests {
 		Assert.Equal((top - 100, top), (Y(platform, "Dark"), Y(platform, "Light")));
 		Do("press F");
 		Assert.Equal((top, top - 100), (Y(platform, "Dark"), Y(platform, "Light")));
-		Transform sprite = GameObject.Find("Sprite").transform;
-		Assert.Equal(sprite.gameObject.GetComponent<SpriteRenderer>().flipX ? -2.8 : 2.8, sprite.position.x - platform.transform.position.x, 3);
 		Do("run 1", "press F", "run 800");
 		Assert.DoesNotContain(platform, Engine.objects);
+		Assert.All(Engine.objects.Where(g => g.name == "Sprite").Select(g => g.transform), sprite =>
+			Assert.Equal(sprite.gameObject.GetComponent<SpriteRenderer>().flipX ? -2.8 : 2.8, sprite.position.x - sprite.parent.position.x, 3));
 	}
 
 	[Fact]
@@ -210,8 +210,10 @@ public class JobTests {
 
 	[Fact]
 	public void FallingEndsTheRun() {
-		Do("click Play", "run 800");
-		Assert.Equal(3, player.state);
+		Do("click Play");
+		for (int frames = 0; player.state != 3 && frames < 800; frames++) Do("run 1");
+		Assert.InRange(At("Player").y, -8, -7.2);
+		Do("run 1");
 		Assert.Equal(1, Printed("sound death 1"));
 		Assert.NotNull(GameObject.Find("GameOver(Clone)"));
 		Assert.Null(GameObject.Find("UI"));
