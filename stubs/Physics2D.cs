@@ -28,7 +28,7 @@ namespace UnityEngine {
 	}
 
 	public static class Physics2D {
-		public static float gravity = -9.81f;
+		const float gravity = -9.81f;
 		static HashSet<(BoxCollider2D, BoxCollider2D)> contacts = new HashSet<(BoxCollider2D, BoxCollider2D)>();
 
 		// One step: bodies fall and move, then each of their boxes is tested against every other box.
