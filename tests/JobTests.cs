@@ -185,9 +185,8 @@ public class JobTests {
 
 	[Fact]
 	public void JumpTwiceThenLandBeforeJumpingAgain() {
-		Rigidbody2D body = null;
 		Do("click Play", "run 30", "press Space");
-		body = Get<Rigidbody2D>("Player");
+		Rigidbody2D body = Get<Rigidbody2D>("Player");
 		Assert.Equal((1, 18.6f), (player.state, body.velocity.y));
 		Do("run 5", "press Space");
 		Assert.Equal((2, 18.6f), (player.state, body.velocity.y));
