@@ -67,8 +67,7 @@ public class player : MonoBehaviour {
             soundManager.instance.playSoundAllowInterrupt(invertSound);
         }
         
-        // A press while state is 3 still adds to it, but death blocks nothing else here.
-        if (Input.GetKeyDown(jumpKey) && noJump == false) {
+        if (Input.GetKeyDown(jumpKey) && noJump == false && state != 3) {
             yvel        =   18.6f;
             state++;
             soundManager.instance.playSoundAllowInterrupt(jumpSound);
