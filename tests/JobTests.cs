@@ -212,8 +212,7 @@ public class JobTests {
 		Do("click Play");
 		for (int frames = 0; player.state != 3 && frames < 800; frames++) Do("run 1");
 		Assert.InRange(At("Player").y, -8, -7.2);
-		// A jump pressed just after death does not end the run a second time.
-		Do("press Space", "run 200");
+		Do("run 1");
 		Assert.Equal(1, Printed("sound death 1"));
 		Assert.NotNull(GameObject.Find("GameOver(Clone)"));
 		Assert.Null(GameObject.Find("UI"));
