@@ -151,7 +151,6 @@ public static class Program {
 		s.SFXSource 			= 	s.gameObject.AddComponent<AudioSource>();
 		s.musicSource 			= 	s.gameObject.AddComponent<AudioSource>();
 		s.musicSource.clip 		= 	Resources.Load<AudioClip>("Audio/music");
-		s.musicSource.loop 		= 	true;
 	}
 
 	static void Menu() {

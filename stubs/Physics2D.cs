@@ -23,9 +23,7 @@ namespace UnityEngine {
 		public Vector2 size = new Vector2(1, 1), offset;
 	}
 
-	public class Collision2D {
-		public Collider2D collider;
-	}
+	public class Collision2D {}
 
 	public static class Physics2D {
 		const float gravity = -9.81f;
@@ -78,7 +76,7 @@ namespace UnityEngine {
 		}
 
 		static void Send(BoxCollider2D to, BoxCollider2D from, string message) {
-			object arg = message == "OnCollisionEnter2D" ? new Collision2D { collider = from } : from;
+			object arg = message == "OnCollisionEnter2D" ? new Collision2D() : from;
 			foreach (Component c in to.gameObject.components.ToArray()) c.Send(message, arg);
 		}
 	}

@@ -127,7 +127,6 @@ namespace UnityEngine {
 	public class AudioSource : Component {
 		public AudioClip clip;
 		public float volume = 1;
-		public bool loop;
 
 		public void Play() => PlayOneShot(clip);
 		public void PlayOneShot(AudioClip clip) => Console.WriteLine("sound " + clip?.name + " " + volume);
