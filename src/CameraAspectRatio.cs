@@ -27,17 +27,13 @@ public class CameraAspectRatio : MonoBehaviour {
 		// Over 1 means the screen is too short, so width shrinks and the view is centred
 		// horizontally instead.
 		if (rectHeight > 1) {
-			float C = height * (TargetAspectRatio.x / TargetAspectRatio.y);
-			rectWidth = C / width;
+			float targetScreenWidth = height * (TargetAspectRatio.x / TargetAspectRatio.y);
+			rectWidth = targetScreenWidth / width;
 			rectHeight = 1;
 
-			float D = 1 - rectWidth;
-			float E = D / 2f;
-			rectX = E;
+			rectX = (1 - rectWidth) / 2f;
 		} else {
-			float D = 1 - rectHeight;
-			float E = D / 2f;
-			rectY = E;
+			rectY = (1 - rectHeight) / 2f;
 		}
 		Rect TargetArea = new Rect();
 		TargetArea.x = rectX;
@@ -45,6 +41,6 @@ public class CameraAspectRatio : MonoBehaviour {
 		TargetArea.width = rectWidth;
 		TargetArea.height = rectHeight;
 
-		Camera.rect = new Rect(TargetArea);
+		Camera.rect = TargetArea;
 	}
 }

@@ -32,7 +32,6 @@ namespace UnityEngine {
 		public float x, y, width, height;
 
 		public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-		public Rect(Rect source) : this(source.x, source.y, source.width, source.height) {}
 	}
 
 	public static class Random {
