@@ -20,7 +20,7 @@ public class modButtonInt : MonoBehaviour {
 	/// the error sound.
 	/// </summary>
 	public void CustomClick(string pref, string mode, int modif, int req) {
-		int current = System.Convert.ToInt32(PlayerPrefs.GetInt(pref));
+		int current = PlayerPrefs.GetInt(pref);
 
 		switch (mode) {
 	    	// With modif 1 and req 10, repeated clicks stop at 10.

@@ -14,6 +14,6 @@ public class showPrefInt : MonoBehaviour
     /// Refreshed every physics step so changes from modButtonInt show immediately.
     /// </summary>
     void FixedUpdate() {
-    	Text.text = System.Convert.ToInt32(PlayerPrefs.GetInt(stringVar)).ToString();
+    	Text.text = PlayerPrefs.GetInt(stringVar).ToString();
     }
 }
