@@ -50,8 +50,7 @@ public class player : MonoBehaviour {
         float   xvel        =   0;
         // Target speed rises 0.8 per level, e.g. 4.2 at level 1.
         xSpeed              =   3.4f + 0.8f * gameController.level;
-        float   xCheck      =   Rigidbody2D.velocity.x;
-        xCheck              =   Mathf.Abs(xCheck);
+        float   xCheck      =   Mathf.Abs(Rigidbody2D.velocity.x);
         Animator.SetBool("doubleJump", false);
 
         // Accelerates by 0.5 per frame until the speed cap, then coasts.
@@ -120,7 +119,7 @@ public class player : MonoBehaviour {
         Rigidbody2D.velocity        =   new Vector3(Rigidbody2D.velocity.x, 32f, 0);
         
         soundManager.instance.playSound(deathSound);
-        GameObject go1      =   Instantiate(Resources.Load<GameObject>("Prefabs/gameOver"), new Vector3(0, 0, -200), Quaternion.identity);
+        Instantiate(Resources.Load<GameObject>("Prefabs/gameOver"), new Vector3(0, 0, -200), Quaternion.identity);
         
     }
 }
