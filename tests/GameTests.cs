@@ -7,13 +7,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job driven as a user drives it, through the scenes that example/ builds.
-public class JobTests {
+// The game driven as a user drives it, through the scenes that example/ builds.
+public class GameTests {
 
 	StringWriter output = new StringWriter();
 
 	// A fresh PlayerPrefs file in a folder of its own, and the game started in Menu.
-	public JobTests() {
+	public GameTests() {
 		Directory.SetCurrentDirectory(Directory.CreateTempSubdirectory().FullName);
 		Console.SetOut(output);
 		Program.Start();
