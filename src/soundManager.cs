@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// One in each scene: plays the effects at SFXVol / 10 and the looping music at musicVol / 10.
+/// One in each scene: plays the effects at SFXVol / 10 and the music at musicVol / 10.
 /// </summary>
 public class soundManager : MonoBehaviour {
 
